@@ -289,14 +289,14 @@ namespace Syromex.DrFone.Common.MsgBox
             return TextRenderer.MeasureText(ctrl.Text, font).Width;
         }
         /// <summary>
-        /// Only pushes ctrl right, to at least the scaled gap past prev's right edge. It never
-        /// moves ctrl left.
+        /// Only pushes prev, the control on ctrl's left, further left, to at least the scaled gap
+        /// before ctrl's left edge. It never moves prev right.
         /// </summary>
         static void AdjustCtrlLeft(GControl ctrl, GControl prev, int space = 6)
         {
             if (ctrl.Left < prev.Left + prev.Width + ScaleDpi(space))
             {
-                ctrl.Left = prev.Left + prev.Width + ScaleDpi(space);
+                prev.Left = ctrl.Left - prev.Width - ScaleDpi(space);
             }
         }
     }
@@ -323,7 +323,7 @@ namespace Syromex.DrFone.Common.MsgBox
             this.AcceptButton = btnOK;
             this.CancelButton = btnCancel;
 
-            // The rightmost button is sized first and then kept clear of btnOK. btnOK is then
+            // The rightmost button is sized first and btnOK is pushed clear of it. btnOK is then
             // widened leftward.
             base.AdjustButton(this.btnCancel, this.btnOK);
             base.AdjustButton(this.btnOK);
