@@ -53,9 +53,17 @@ namespace Syromex.DrFone.Common.MsgBox
             using (box)
             {
                 // The form is listed before ShowDialog because ShowDialog blocks until the form
-                // closes. CloseAll and CloseRecoveryBox can reach it only through this list.
+                // closes. CloseAll and CloseRecoveryBox can reach it only through this list. Once
+                // it has closed it leaves the list, before it is disposed.
                 messageFormList.Add(box);
-                return box.ShowDialog(owner);
+                try
+                {
+                    return box.ShowDialog(owner);
+                }
+                finally
+                {
+                    messageFormList.Remove(box);
+                }
             }
         }
 
@@ -284,9 +292,11 @@ namespace Syromex.DrFone.Common.MsgBox
         }
         static int GetControlTextWidth(GControl ctrl, bool bold = false)
         {
-            Font font = bold ? new Font(ctrl.Font.FontFamily, ctrl.Font.Size, FontStyle.Bold)
-                : new Font(ctrl.Font.FontFamily, ctrl.Font.Size);
-            return TextRenderer.MeasureText(ctrl.Text, font).Width;
+            using (Font font = bold ? new Font(ctrl.Font.FontFamily, ctrl.Font.Size, FontStyle.Bold)
+                : new Font(ctrl.Font.FontFamily, ctrl.Font.Size))
+            {
+                return TextRenderer.MeasureText(ctrl.Text, font).Width;
+            }
         }
         /// <summary>
         /// Only pushes prev, the control on ctrl's left, further left, to at least the scaled gap

@@ -80,11 +80,17 @@ public class MsgBoxTests
     }
 
     [Fact]
-    public void YesNoBoxAnsweredWithNoReturnsNo()
+    public void YesNoBoxAnsweredWithNoReturnsNoAndLeavesTheList()
     {
+        MessageForm shown = null;
         DialogResult result = Answer(() => MsgBox.Show(null, "Save the file?", MsgBoxType.YesNo, MessageBoxIcon.Question),
-            box => box.btnCancel.PerformClick());
+            box =>
+            {
+                shown = box;
+                box.btnCancel.PerformClick();
+            });
         Assert.Equal(DialogResult.No, result);
+        Assert.DoesNotContain(shown, ListedForms().Cast<object>());
     }
 
     [Theory]
