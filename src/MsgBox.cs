@@ -341,7 +341,7 @@ namespace Syromex.DrFone.Common.MsgBox
             switch (defaultButton)
             {
                 case MessageBoxDefaultButton.Button2:
-                    this.btnCancel.Focus(); ;
+                    this.btnCancel.Focus();
                     this.btnOK.BackgroundSkin = "MsgBoxButton";
                     this.btnCancel.BackgroundSkin = "MsgBoxBlueButton";
                     break;
@@ -390,7 +390,7 @@ namespace Syromex.DrFone.Common.MsgBox
             switch (defaultButton)
             {
                 case MessageBoxDefaultButton.Button2:
-                    this.btnCancel.Focus(); ;
+                    this.btnCancel.Focus();
                     this.btnOK.BackgroundSkin = "MsgBoxButton";
                     this.btnCancel.BackgroundSkin = "MsgBoxBlueButton";
                     break;
@@ -522,7 +522,7 @@ namespace Syromex.DrFone.Common.MsgBox
             switch (defaultButton)
             {
                 case MessageBoxDefaultButton.Button2:
-                    this.btnCancel.Focus(); ;
+                    this.btnCancel.Focus();
                     this.btnOK.BackgroundSkin = "MsgBoxButton";
                     this.btnCancel.BackgroundSkin = "MsgBoxBlueButton";
                     break;
